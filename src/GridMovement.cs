@@ -129,13 +129,13 @@ public class GridMovement : MonoBehaviour {
 	}
 	
 	string randomPick(List<string> strings){
-		var randomFunnyKeys = strings[Random.Range(0, strings.Count)];
+		var key = strings[Random.Range(0, strings.Count)];
 		// Retries until the key differs from all four current keys, so possibleKeys needs at least
 		// five distinct entries or this never ends.
-		while (randomFunnyKeys == leftKey ||randomFunnyKeys == rightKey ||randomFunnyKeys == upKey ||randomFunnyKeys == downKey ){
-			randomFunnyKeys = strings[Random.Range(0, strings.Count)];
+		while (key == leftKey ||key == rightKey ||key == upKey ||key == downKey ){
+			key = strings[Random.Range(0, strings.Count)];
 			
 		}
-		return randomFunnyKeys;
+		return key;
 	}
 }
