@@ -38,51 +38,51 @@ public class GridMovement : MonoBehaviour {
 		// Input is ignored while a turn or step tween runs; FinishedTweening clears the flag.
 		if(!tweening){
 			if(Input.GetKey(leftKey)){
-				var xTween = new Hashtable();
+				var tween = new Hashtable();
 				// Turns are relative: a quarter turn about Y from the current heading.
-				xTween.Add("rotation", transform.rotation.eulerAngles + new Vector3(0,-90,0));
-				xTween.Add("time",moveTime);
-				xTween.Add("oncomplete","FinishedTweening");
-				xTween.Add("easetype",ease);
-				iTween.RotateTo(gameObject,xTween);
+				tween.Add("rotation", transform.rotation.eulerAngles + new Vector3(0,-90,0));
+				tween.Add("time",moveTime);
+				tween.Add("oncomplete","FinishedTweening");
+				tween.Add("easetype",ease);
+				iTween.RotateTo(gameObject,tween);
 				tweening = true;
 				// Only the key just used is reshuffled, and the new one never matches any of the
 				// four.
 				leftKey = randomPick(possibleKeys);
 			} else if (Input.GetKey(rightKey)){
-				var yTween = new Hashtable();
-				yTween.Add("rotation", transform.rotation.eulerAngles + new Vector3(0,90,0));
-				yTween.Add("time",moveTime);
-				yTween.Add("oncomplete","FinishedTweening");
-				yTween.Add("easetype",ease);
+				var tween = new Hashtable();
+				tween.Add("rotation", transform.rotation.eulerAngles + new Vector3(0,90,0));
+				tween.Add("time",moveTime);
+				tween.Add("oncomplete","FinishedTweening");
+				tween.Add("easetype",ease);
 			
 			
-				iTween.RotateTo(gameObject,yTween);
+				iTween.RotateTo(gameObject,tween);
 				tweening = true;	
 				rightKey = randomPick(possibleKeys);
 			} else if (Input.GetKey(upKey)){
 				// A step is refused when a movementMask collider lies within one 10-unit cell
 				// ahead in local +X; the key then keeps its value.
 				if(!Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(10f,0,0)),10f,movementMask)){
-					var zTween = new Hashtable();
+					var tween = new Hashtable();
 
-					zTween.Add("position", transform.TransformPoint(new Vector3(10,0,0)));
-					zTween.Add("oncomplete","FinishedTweening");
-					zTween.Add("time",moveTime);
-					zTween.Add("easetype",ease);
-					iTween.MoveTo(gameObject,zTween);
+					tween.Add("position", transform.TransformPoint(new Vector3(10,0,0)));
+					tween.Add("oncomplete","FinishedTweening");
+					tween.Add("time",moveTime);
+					tween.Add("easetype",ease);
+					iTween.MoveTo(gameObject,tween);
 					tweening = true;
 					upKey = randomPick(possibleKeys);
 				}
 			} else if (Input.GetKey(downKey)){
 				if(!Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(-10f,0,0)),10f,movementMask)){
-					var zTween = new Hashtable();
+					var tween = new Hashtable();
 	
-					zTween.Add("position", transform.TransformPoint(new Vector3(-10,0,0)));
-					zTween.Add("oncomplete","FinishedTweening");
-					zTween.Add("time",moveTime);
-					zTween.Add("easetype",ease);
-					iTween.MoveTo(gameObject,zTween);
+					tween.Add("position", transform.TransformPoint(new Vector3(-10,0,0)));
+					tween.Add("oncomplete","FinishedTweening");
+					tween.Add("time",moveTime);
+					tween.Add("easetype",ease);
+					iTween.MoveTo(gameObject,tween);
 					tweening = true;
 					downKey = randomPick(possibleKeys);
 				}
