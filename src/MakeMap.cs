@@ -32,13 +32,13 @@ public class MakeMap : MonoBehaviour {
 	void Make(){
 		// GetPixels is row by row from the bottom; for a 16-wide map, pixel 35 lands at column 3,
 		// row 2.
-		var s = map.GetPixels();
+		var pixels = map.GetPixels();
 		
-		for(int i = 0; i < s.Length;i++)
+		for(int i = 0; i < pixels.Length;i++)
 		{
-			Debug.Log(s[i] + " vs " + blockerColor);
+			Debug.Log(pixels[i] + " vs " + blockerColor);
 			// Exact colour match; a pixel matching neither colour leaves its cell empty.
-			if(s[i]==blockerColor)
+			if(pixels[i]==blockerColor)
 			{
 				
 				
@@ -46,7 +46,7 @@ public class MakeMap : MonoBehaviour {
 				float z = (i/map.width) * blockSize.y;
 				
 				Instantiate(blocker,this.transform.position + new Vector3(x,0,z),this.transform.rotation);	
-			} else if(s[i]==solidBlockerColor)
+			} else if(pixels[i]==solidBlockerColor)
 			{
 				
 				
